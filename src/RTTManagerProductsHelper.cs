@@ -42,4 +42,11 @@ namespace MileVio.RTTManager
             }
         }
     }
+
+    /// <summary>
+    /// Carried by RTTSettingsPanel.ActivationEvent.
+    /// </summary>
+    public class ActivationEventArgs : System.EventArgs
+    {
+    }
 }

@@ -247,6 +247,31 @@ namespace MileVio.RTTManager
                 }
             }
 
+            WriteAccounts(accountsListModified);
+        }
+        
+        /// <summary>
+        /// Writes the accounts, with their positions, in place of the stored ones and saves the
+        /// file.
+        /// </summary>
+        public static void ModifyAccounts(List<Account> accounts)
+        {
+            List<RTTAccount> accountsList = new List<RTTAccount>();
+            RTTAccount rttAccount;
+            foreach (Account account in accounts)
+            {
+                rttAccount = account as RTTAccount;
+                rttAccount.MarginFactor.ToString();
+                accountsList.Add(rttAccount);
+            }
+
+            WriteAccounts(accountsList);
+        }
+
+        private static void WriteAccounts(List<RTTAccount> accountsListModified)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(List<RTTAccount>));
+
             // Write accounts back to the settings file
             XElement element;
             using (StringWriter sWriter = new StringWriter())
@@ -271,16 +296,6 @@ namespace MileVio.RTTManager
             lock (doc)
             {
                 doc.Save(_dataPath + RTTResources.RTTManagerDataFileName);
-            }
-        }
-        
-        public static void ModifyAccounts(List<Account> accounts)
-        {
-            RTTAccount rttAccount;
-            foreach (Account account in accounts)
-            {
-                rttAccount = account as RTTAccount;
-                rttAccount.MarginFactor.ToString();
             }
         }
 

@@ -80,7 +80,9 @@ namespace Fidelity.Components
                 List<TimeZoneInformation> zones = new List<TimeZoneInformation>();
                 foreach (TimeZoneInfo info in TimeZoneInfo.GetSystemTimeZones())
                 {
-                    zones.Add(new TimeZoneInformation { DisplayName = info.DisplayName, Name = info.Id });
+                    // Shown by its id too: Mono's display names are bare abbreviations, and its grid
+                    // combo box cells keep the text shown rather than the value.
+                    zones.Add(new TimeZoneInformation { DisplayName = info.Id, Name = info.Id });
                 }
 
                 return zones;

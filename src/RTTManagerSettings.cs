@@ -60,8 +60,13 @@ namespace MileVio.RTTManager
             }
             catch (XmlException ex)
             {
-                // On malformed XML the error is only logged and doc keeps its previous value.
+                // On malformed XML the error is logged and doc keeps its previous value; at the
+                // first load there is none, so the error goes on to the caller.
                 Log.Error(RTTResources.MessageErrorXMLFormat + ex.Message);
+                if (doc == null)
+                {
+                    throw;
+                }
             }
             catch (FileNotFoundException)
             {
@@ -188,7 +193,8 @@ namespace MileVio.RTTManager
             List<RTTAccount> accountsList = new List<RTTAccount>();
 
             #region GetAccounts
-            // The stored accounts are read first, only to carry their positions over.
+            // The stored accounts are read first, only to carry their positions over; if they
+            // can't be read, nothing is written, so their positions are not lost.
             try
             {
                 using (StringWriter sWriter = new StringWriter())
@@ -204,6 +210,7 @@ namespace MileVio.RTTManager
             catch (Exception ex)
             {
                 Log.Debug(ex.Message);
+                throw;
             }
             #endregion
 

@@ -306,10 +306,9 @@ namespace MileVio.RTTManager
 					List<Account> accts = bp.GetAccounts();
 					foreach (Account wlAcct in accts)
 					{
-						// Host orders are appended to the connector's own list on every call with
-						// a null account, so repeated calls add the same orders again and each is
-						// status-checked once per copy.
-						bp.Orders.AddRange(BrokerHost.GetOrders(wlAcct));
+						// Host orders not yet in the connector's own list are appended to it, so
+						// repeated calls status-check each order once per call.
+						bp.Orders.AddRange(BrokerHost.GetOrders(wlAcct).FindAll(o => !bp.Orders.Contains(o)));
 					}
 					foreach (Order order in bp.Orders)
 					{

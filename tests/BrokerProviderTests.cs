@@ -96,8 +96,9 @@ namespace MileVio.RTTManager.Tests
         public void StatusRequestsAreAnsweredThroughTheBrokerHost()
         {
             ZUniversalRTTBrokerProvider provider = this.Start(true);
-            provider.PlaceOrder(NewOrder("1", "PA1", "Buy", 10, 50));
-            this.host.Orders.Add(NewOrder("1", "PA1", "Buy", 10, 50));
+            Order placed = NewOrder("1", "PA1", "Buy", 10, 50);
+            provider.PlaceOrder(placed);
+            this.host.Orders.Add(placed);
             this.host.Orders.Add(NewOrder("2", "PA1", "Buy", 1, 40));
             this.host.Statuses.Clear();
 
@@ -107,6 +108,11 @@ namespace MileVio.RTTManager.Tests
             this.host.Statuses.Clear();
             provider.RequestOrderStatusUpdates(null);
             Assert.Contains("2 Active 0 0", this.host.Statuses);
+
+            // A later poll checks each order once again, not once per earlier poll.
+            this.host.Statuses.Clear();
+            provider.RequestOrderStatusUpdates(null);
+            Assert.Equal(new[] { "1 Filled 50 10", "2 Active 0 0" }, this.host.Statuses);
 
             this.host.Statuses.Clear();
             provider.RequestOrderStatusUpdatesForOrders(new List<Order> { NewOrder("1", "PA1", "Buy", 10, 50), NewOrder("7", "XX9", "Buy", 1, 1) });

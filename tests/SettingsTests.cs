@@ -65,6 +65,13 @@ namespace MileVio.RTTManager.Tests
             Assert.Equal("MSFT", Assert.Single(accounts[0].Positions).Symbol);
             Assert.Equal(2000, accounts[1].BuyingPower);
             Assert.Empty(accounts[1].Positions);
+
+            // A stored section that can't be read is not written over, so its positions stay.
+            string file = TestData.SettingsFile(RTTManagerSettings.DataPath);
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<MarginFactor>4<", "<MarginFactor>4.5<"));
+            RTTManagerSettings.LoadConfig();
+            Assert.ThrowsAny<System.Exception>(() => RTTManagerSettings.ModifyAccounts(table));
+            Assert.Contains("<Symbol>MSFT</Symbol>", File.ReadAllText(file));
         }
 
         [Fact]

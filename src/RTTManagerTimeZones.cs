@@ -12,7 +12,7 @@ namespace MileVio.RTTManager
         /// Every time zone known to the system, sorted by display name, used as the list of choices
         /// in the zone column.
         /// </summary>
-        private List<TimeZoneName> turntable;
+        private List<TimeZoneName> timeZoneNames;
         private DataTable markets;
 
         public RTTTimeZones()
@@ -22,23 +22,23 @@ namespace MileVio.RTTManager
             // appearing twice.
             this.timeZonesGrid.AutoGenerateColumns = false;
           
-            this.SetupTurntable();
+            this.SetupTimeZoneNames();
             // The choice list must be filled before SetupData binds the combo box column to it.
-            this.turntableBindingSource.DataSource = turntable;
+            this.timeZoneNamesBindingSource.DataSource = timeZoneNames;
 
             this.SetupData();
         }
 
-        private void SetupTurntable()
+        private void SetupTimeZoneNames()
         {
-            this.turntable = new List<TimeZoneName>();
+            this.timeZoneNames = new List<TimeZoneName>();
             foreach (TimeZoneInformation information in TimeZoneInformation.TimeZones)
             {
-                this.turntable.Add(new TimeZoneName(information.DisplayName, information.Name));
+                this.timeZoneNames.Add(new TimeZoneName(information.DisplayName, information.Name));
             }
 
             // Sorted by display name so the drop-down lists zones alphabetically.
-            this.turntable.Sort(delegate(TimeZoneName left, TimeZoneName right) { return left.DisplayName.CompareTo(right.DisplayName); });
+            this.timeZoneNames.Sort(delegate(TimeZoneName left, TimeZoneName right) { return left.DisplayName.CompareTo(right.DisplayName); });
         }
 
         private void SetupData()
@@ -47,25 +47,25 @@ namespace MileVio.RTTManager
             this.dataBindingSource.DataSource = this.markets;
             this.timeZonesGrid.DataSource = this.dataBindingSource;
            
-            DataGridViewTextBoxColumn markColumn = new DataGridViewTextBoxColumn();         
-            markColumn.HeaderText = RTTResources.RTTManagerTimeZone_GridViewColumnMarketNameHeaderText;
-            markColumn.Width = 120;
-            markColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-            markColumn.DataPropertyName = RTTManagerSettings.DateTableMarketName;
+            DataGridViewTextBoxColumn marketColumn = new DataGridViewTextBoxColumn();         
+            marketColumn.HeaderText = RTTResources.RTTManagerTimeZone_GridViewColumnMarketNameHeaderText;
+            marketColumn.Width = 120;
+            marketColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            marketColumn.DataPropertyName = RTTManagerSettings.DateTableMarketName;
 
             DataGridViewComboBoxColumn tzoneColumn = new DataGridViewComboBoxColumn();
             tzoneColumn.HeaderText = RTTResources.RTTManagerTimeZone_GridViewColumnTimezoneHeaderText;
             tzoneColumn.Width = 180;
             tzoneColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             tzoneColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.ComboBox;
-            tzoneColumn.DataSource = this.turntableBindingSource;
+            tzoneColumn.DataSource = this.timeZoneNamesBindingSource;
             // The cell stores the zone's StandartName, shown through DisplayName; a stored value
             // not in the list cannot be matched to a choice.
             tzoneColumn.DataPropertyName = RTTManagerSettings.DateTableTimeZoneName;
             tzoneColumn.DisplayMember = RTTResources.DataTableTimezones_CollumnDisplayName;
             tzoneColumn.ValueMember = RTTResources.DataTableTimezones_CollumnStandartName;
 
-            this.timeZonesGrid.Columns.Add(markColumn);
+            this.timeZonesGrid.Columns.Add(marketColumn);
             this.timeZonesGrid.Columns.Add(tzoneColumn);
          }
 

@@ -6,7 +6,7 @@ namespace MileVio.RTTManager
         private System.Windows.Forms.DataGridView timeZonesGrid;
         private System.Windows.Forms.Button applyButton;
         private System.Windows.Forms.Button restoreToDefaultButton;
-        private System.Windows.Forms.BindingSource turntableBindingSource;
+        private System.Windows.Forms.BindingSource timeZoneNamesBindingSource;
         private System.Windows.Forms.BindingSource dataBindingSource;
 
         protected override void Dispose(bool disposing)
@@ -25,10 +25,10 @@ namespace MileVio.RTTManager
             this.timeZonesGrid = new System.Windows.Forms.DataGridView();
             this.applyButton = new System.Windows.Forms.Button();
             this.restoreToDefaultButton = new System.Windows.Forms.Button();
-            this.turntableBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.timeZoneNamesBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.dataBindingSource = new System.Windows.Forms.BindingSource(this.components);
             ((System.ComponentModel.ISupportInitialize)this.timeZonesGrid).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)this.turntableBindingSource).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.timeZoneNamesBindingSource).BeginInit();
             ((System.ComponentModel.ISupportInitialize)this.dataBindingSource).BeginInit();
             this.SuspendLayout();
 
@@ -72,7 +72,7 @@ namespace MileVio.RTTManager
             this.Name = "RTTTimeZones";
             this.Text = "Time Zones";
             ((System.ComponentModel.ISupportInitialize)this.timeZonesGrid).EndInit();
-            ((System.ComponentModel.ISupportInitialize)this.turntableBindingSource).EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.timeZoneNamesBindingSource).EndInit();
             ((System.ComponentModel.ISupportInitialize)this.dataBindingSource).EndInit();
             this.ResumeLayout(false);
         }

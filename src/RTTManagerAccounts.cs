@@ -36,14 +36,14 @@ namespace MileVio.RTTManager
             accountColumn.HeaderText = RTTResources.RTTManagerAccounts_GridViewColumnAccountNumberHeaderText;
             accountColumn.Width = 140;
             accountColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            accountColumn.DataPropertyName = RTTResources.DataTableAccouunts_ColumAccountNumberName;
+            accountColumn.DataPropertyName = RTTResources.DataTableAccounts_ColumnAccountNumberName;
 
             DataGridViewTextBoxColumn availableCashColumn = new DataGridViewTextBoxColumn();
             availableCashColumn.HeaderText = RTTResources.RTTManagerAccounts_GridViewColumnAvailableCashHeaderText;
             availableCashColumn.Width = 140;
             availableCashColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             availableCashColumn.ValueType = typeof(double);
-            availableCashColumn.DataPropertyName = RTTResources.DataTableAccouunts_ColumNAvailableCashName;
+            availableCashColumn.DataPropertyName = RTTResources.DataTableAccounts_ColumnAvailableCashName;
 
             DataGridViewTextBoxColumn marginColumn = new DataGridViewTextBoxColumn();
             marginColumn.HeaderText = RTTResources.RTTManagerAccounts_GridViewColumnMarginHeaderText;
@@ -51,7 +51,7 @@ namespace MileVio.RTTManager
             // The margin factor is an integer; the buying power saved on Apply is cash times this
             // factor.
             marginColumn.ValueType = typeof(int);
-            marginColumn.DataPropertyName = RTTResources.DataTableAccouunts_ColumnMarginFactorName;
+            marginColumn.DataPropertyName = RTTResources.DataTableAccounts_ColumnMarginFactorName;
 
             // Put the columns into the DataGridView.
             this.accountsGrid.Columns.Add(accountColumn);

@@ -22,19 +22,19 @@ namespace MileVio.RTTManager
 
         private readonly static ILog Log = LogManager.GetLogger(typeof(RTTManagerSettings));
 
-        public static string DateTableMarketName
+        public static string DataTableMarketName
         {
             get
             {
-                return RTTResources.DataTableMarketsInfo_CollumnMarkeNamet;
+                return RTTResources.DataTableMarketsInfo_ColumnMarketName;
             }
         }
 
-       public static string DateTableTimeZoneName
+       public static string DataTableTimeZoneName
        {
            get
            {
-               return RTTResources.DataTableMarketsInfo_CollumnTimezone;
+               return RTTResources.DataTableMarketsInfo_ColumnTimezone;
            }
        } 
 
@@ -72,12 +72,12 @@ namespace MileVio.RTTManager
             {
                 // A missing file is replaced by an empty tree with parameter, time zone and
                 // account sections, saved at once.
-                XDeclaration declaration = new XDeclaration(RTTResources.SettingsDefaultXmlVersion, RTTResources.SettingsDefaultXmlEncodingValue, RTTResources.SettingsDefaultXmlNotalStandaloneValue);
+                XDeclaration declaration = new XDeclaration(RTTResources.SettingsDefaultXmlVersion, RTTResources.SettingsDefaultXmlEncodingValue, RTTResources.SettingsDefaultXmlStandaloneValue);
 
                 // Create new XML file
                 doc = new XDocument(declaration,
                     new XElement(RTTResources.DataFileRootName,
-                    new XElement(RTTResources.DataFileParametresElementName),
+                    new XElement(RTTResources.DataFileParametersElementName),
                     new XElement(RTTResources.DataFileTimezonesElementName),
                     new XElement(RTTResources.DataFileAccounts)));
 
@@ -91,24 +91,24 @@ namespace MileVio.RTTManager
         public static DataTable GetAccountsDataTable()
         {            
             // Create New DataTable and DataSource objects.
-            DataTable dataTableAccounts = new DataTable(RTTResources.DataTableAccouunts_TableName);
+            DataTable dataTableAccounts = new DataTable(RTTResources.DataTableAccounts_TableName);
 
             // Declare DataColumn variable.
             DataColumn column;
 
             column = new DataColumn();
             column.DataType = Type.GetType(RTTResources.RTTManagerAccounts_GridViewColumnAccountNumberType);
-            column.ColumnName = RTTResources.DataTableAccouunts_ColumAccountNumberName;
+            column.ColumnName = RTTResources.DataTableAccounts_ColumnAccountNumberName;
             dataTableAccounts.Columns.Add(column);
 
             column = new DataColumn();
             column.DataType = Type.GetType(RTTResources.AccountAvailableCashPropertyType); // WL.Account/AvailableCash
-            column.ColumnName = RTTResources.DataTableAccouunts_ColumNAvailableCashName;
+            column.ColumnName = RTTResources.DataTableAccounts_ColumnAvailableCashName;
             dataTableAccounts.Columns.Add(column);
 
             column = new DataColumn();
             column.DataType = Type.GetType(RTTResources.RTTManagerAccounts_GridViewColumnMarginType); // WL.Account/MarginFactor
-            column.ColumnName = RTTResources.DataTableAccouunts_ColumnMarginFactorName;
+            column.ColumnName = RTTResources.DataTableAccounts_ColumnMarginFactorName;
             dataTableAccounts.Columns.Add(column);
 
             // The accounts section is written out and read back with XmlSerializer as a list of
@@ -140,9 +140,9 @@ namespace MileVio.RTTManager
             {
                 DataRow row = dataTableAccounts.NewRow();
 
-                row[RTTResources.DataTableAccouunts_ColumAccountNumberName] = account.AccountNumber;
-                row[RTTResources.DataTableAccouunts_ColumNAvailableCashName] = account.AvailableCash;
-                row[RTTResources.DataTableAccouunts_ColumnMarginFactorName] = account.MarginFactor;
+                row[RTTResources.DataTableAccounts_ColumnAccountNumberName] = account.AccountNumber;
+                row[RTTResources.DataTableAccounts_ColumnAvailableCashName] = account.AvailableCash;
+                row[RTTResources.DataTableAccounts_ColumnMarginFactorName] = account.MarginFactor;
 
                 dataTableAccounts.Rows.Add(row);
             }
@@ -222,12 +222,12 @@ namespace MileVio.RTTManager
             {
                 modAccount = new RTTAccount();
 
-                modAccount.AccountNumber = Convert.ToString(tableRow[RTTResources.DataTableAccouunts_ColumAccountNumberName]);
-                modAccount.AvailableCash = Convert.ToDouble(tableRow[RTTResources.DataTableAccouunts_ColumNAvailableCashName]);
-                modAccount.MarginFactor = Convert.ToInt32(tableRow[RTTResources.DataTableAccouunts_ColumnMarginFactorName]);
+                modAccount.AccountNumber = Convert.ToString(tableRow[RTTResources.DataTableAccounts_ColumnAccountNumberName]);
+                modAccount.AvailableCash = Convert.ToDouble(tableRow[RTTResources.DataTableAccounts_ColumnAvailableCashName]);
+                modAccount.MarginFactor = Convert.ToInt32(tableRow[RTTResources.DataTableAccounts_ColumnMarginFactorName]);
                 // Buying power is cash times margin factor, e.g. 10000 cash with factor 2 gives
                 // 20000.
-                modAccount.BuyingPower = Convert.ToDouble(tableRow[RTTResources.DataTableAccouunts_ColumNAvailableCashName]) * Convert.ToDouble(tableRow[RTTResources.DataTableAccouunts_ColumnMarginFactorName]);
+                modAccount.BuyingPower = Convert.ToDouble(tableRow[RTTResources.DataTableAccounts_ColumnAvailableCashName]) * Convert.ToDouble(tableRow[RTTResources.DataTableAccounts_ColumnMarginFactorName]);
                 modAccount.AccountValue = 0;
                 modAccount.AccountValueTimeStamp = DateTime.Now;
                 modAccount.IsPaperAccount = true;
@@ -317,12 +317,12 @@ namespace MileVio.RTTManager
             // Declare DataColumn and DataRow variables.
             DataColumn column = new DataColumn();
             column.DataType = Type.GetType(RTTResources.RTTManagerAccounts_GridViewColumnAccountNumberType);
-            column.ColumnName = RTTResources.DataTableMarketsInfo_CollumnMarkeNamet;
+            column.ColumnName = RTTResources.DataTableMarketsInfo_ColumnMarketName;
             datatable.Columns.Add(column);
 
             column = new DataColumn();
             column.DataType = Type.GetType(RTTResources.RTTManagerAccounts_GridViewColumnAccountNumberType);
-            column.ColumnName = RTTResources.DataTableMarketsInfo_CollumnTimezone;
+            column.ColumnName = RTTResources.DataTableMarketsInfo_ColumnTimezone;
             datatable.Columns.Add(column);
 
             // Create new DataRow objects and add to DataTable.
@@ -335,8 +335,8 @@ namespace MileVio.RTTManager
 
                 // Each entry must have both a name and a zone child element, or Value is read on
                 // null.
-                row[RTTResources.DataTableMarketsInfo_CollumnMarkeNamet] = element.Element(RTTResources.DataTableMarketsInfo_CollumnMarkeNamet).Value; ;
-                row[RTTResources.DataTableMarketsInfo_CollumnTimezone] = element.Element(RTTResources.DataTableMarketsInfo_CollumnTimezone).Value;
+                row[RTTResources.DataTableMarketsInfo_ColumnMarketName] = element.Element(RTTResources.DataTableMarketsInfo_ColumnMarketName).Value; ;
+                row[RTTResources.DataTableMarketsInfo_ColumnTimezone] = element.Element(RTTResources.DataTableMarketsInfo_ColumnTimezone).Value;
 
                 datatable.Rows.Add(row);
             }
@@ -355,10 +355,10 @@ namespace MileVio.RTTManager
             var data = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileTimezonesElementName).Elements();
             foreach (XElement xml in data)
             {
-                if (marketName == xml.Element(RTTResources.DataTableMarketsInfo_CollumnMarkeNamet).Value)
+                if (marketName == xml.Element(RTTResources.DataTableMarketsInfo_ColumnMarketName).Value)
                 {
 
-                    result = xml.Element(RTTResources.DataTableMarketsInfo_CollumnTimezone).Value;
+                    result = xml.Element(RTTResources.DataTableMarketsInfo_ColumnTimezone).Value;
 
                     break;
                 }
@@ -380,8 +380,8 @@ namespace MileVio.RTTManager
             {
                  // The cast to string needs a value in both cells of each row.
                  x = new XElement(new XElement(RTTResources.ModifyTimeZonesRootXElementName,
-                    new XElement(RTTResources.DataTableMarketsInfo_CollumnMarkeNamet, (string)row[RTTResources.DataTableMarketsInfo_CollumnMarkeNamet]),
-                    new XElement(RTTResources.DataTableMarketsInfo_CollumnTimezone, (string)row[RTTResources.DataTableMarketsInfo_CollumnTimezone])));
+                    new XElement(RTTResources.DataTableMarketsInfo_ColumnMarketName, (string)row[RTTResources.DataTableMarketsInfo_ColumnMarketName]),
+                    new XElement(RTTResources.DataTableMarketsInfo_ColumnTimezone, (string)row[RTTResources.DataTableMarketsInfo_ColumnTimezone])));
 
                  doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileTimezonesElementName).Add(x);
             }
@@ -431,7 +431,7 @@ namespace MileVio.RTTManager
         /// </summary>
         private static string GetValueInternal(string key, string defaultValue)
         {
-            XElement element = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametresElementName).Element(key);
+            XElement element = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametersElementName).Element(key);
 
             string res = element != null
                          ? (string)element
@@ -447,7 +447,7 @@ namespace MileVio.RTTManager
         private static void SetValueInternal(string key, string value)
         {
             // Find
-            XElement element = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametresElementName).Element(key);
+            XElement element = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametersElementName).Element(key);
 
             // Check for exist
             if (element != null)
@@ -458,7 +458,7 @@ namespace MileVio.RTTManager
             else
             {
                 element = new XElement(key, value);
-                doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametresElementName).Add(element);
+                doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametersElementName).Add(element);
             }
 
             lock (doc)

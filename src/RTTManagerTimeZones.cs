@@ -51,7 +51,7 @@ namespace MileVio.RTTManager
             marketColumn.HeaderText = RTTResources.RTTManagerTimeZone_GridViewColumnMarketNameHeaderText;
             marketColumn.Width = 120;
             marketColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-            marketColumn.DataPropertyName = RTTManagerSettings.DateTableMarketName;
+            marketColumn.DataPropertyName = RTTManagerSettings.DataTableMarketName;
 
             DataGridViewComboBoxColumn tzoneColumn = new DataGridViewComboBoxColumn();
             tzoneColumn.HeaderText = RTTResources.RTTManagerTimeZone_GridViewColumnTimezoneHeaderText;
@@ -61,9 +61,9 @@ namespace MileVio.RTTManager
             tzoneColumn.DataSource = this.timeZoneNamesBindingSource;
             // The cell stores the zone's StandartName, shown through DisplayName; a stored value
             // not in the list cannot be matched to a choice.
-            tzoneColumn.DataPropertyName = RTTManagerSettings.DateTableTimeZoneName;
-            tzoneColumn.DisplayMember = RTTResources.DataTableTimezones_CollumnDisplayName;
-            tzoneColumn.ValueMember = RTTResources.DataTableTimezones_CollumnStandartName;
+            tzoneColumn.DataPropertyName = RTTManagerSettings.DataTableTimeZoneName;
+            tzoneColumn.DisplayMember = RTTResources.DataTableTimezones_ColumnDisplayName;
+            tzoneColumn.ValueMember = RTTResources.DataTableTimezones_ColumnStandartName;
 
             this.timeZonesGrid.Columns.Add(marketColumn);
             this.timeZonesGrid.Columns.Add(tzoneColumn);

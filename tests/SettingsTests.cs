@@ -51,9 +51,9 @@ namespace MileVio.RTTManager.Tests
             RTTManagerSettings.ModifyAccounts(new List<Account> { stored });
 
             DataTable table = RTTManagerSettings.GetAccountsDataTable();
-            Assert.Equal("A1", table.Rows[0][RTTResources.DataTableAccouunts_ColumAccountNumberName]);
-            table.Rows[0][RTTResources.DataTableAccouunts_ColumNAvailableCashName] = 10000.0;
-            table.Rows[0][RTTResources.DataTableAccouunts_ColumnMarginFactorName] = 2;
+            Assert.Equal("A1", table.Rows[0][RTTResources.DataTableAccounts_ColumnAccountNumberName]);
+            table.Rows[0][RTTResources.DataTableAccounts_ColumnAvailableCashName] = 10000.0;
+            table.Rows[0][RTTResources.DataTableAccounts_ColumnMarginFactorName] = 2;
             table.Rows.Add("B2", 500.0, 4);
             RTTManagerSettings.ModifyAccounts(table);
             RTTManagerSettings.LoadConfig();

@@ -8,7 +8,6 @@ using WealthLab;
 using WealthLab.Backtest;
 using System.Windows.Forms;
 using Fidelity.Components;
-using MileVio.RTTManager;
 
 namespace MileVio.RTTManager
 {
@@ -67,10 +66,8 @@ namespace MileVio.RTTManager
 				{
 					bp.SettingsHost = brokerHost.Settings;
                     // event handlers for updates to accounts and orders
-					EventHandler<AccountsUpdateEventArgs> accHandler = new EventHandler<AccountsUpdateEventArgs>(bp_AccountsUpdateEvent);
-					EventHandler<OrdersUpdateEventArgs> ordHandler = new EventHandler<OrdersUpdateEventArgs>(bp_OrdersUpdateEvent);
-					bp.AccountsUpdateEvent += accHandler;
-					bp.OrdersUpdateEvent += ordHandler;
+					bp.AccountsUpdateEvent += bp_AccountsUpdateEvent;
+					bp.OrdersUpdateEvent += bp_OrdersUpdateEvent;
 
 					_brokerProviders.Add(bp);
 					// Routes are the provider names in load order; AllowOrderTypeForRoute looks
@@ -122,8 +119,7 @@ namespace MileVio.RTTManager
 		{
 			// A single empty trade type is returned for every account and action, whatever the
 			// connector.
-			List<string> tradeTypes = new List<string>() { string.Empty };
-			return tradeTypes;
+			return new List<string>() { string.Empty };
 		}
 
 		/// <summary>
@@ -303,8 +299,7 @@ namespace MileVio.RTTManager
 			{
 				foreach (RTTBrokerProvider bp in _brokerProviders)
 				{
-					List<Account> accts = bp.GetAccounts();
-					foreach (Account wlAcct in accts)
+					foreach (Account wlAcct in bp.GetAccounts())
 					{
 						// Host orders not yet in the connector's own list are appended to it, so
 						// repeated calls status-check each order once per call.
@@ -320,11 +315,7 @@ namespace MileVio.RTTManager
 			{
 				foreach (RTTBrokerProvider bp in _brokerProviders)
 				{
-					// The account list is copied before searching, so the connector's own list is
-					// not used directly.
-					List<Account> accounts = new List<Account>();
-					accounts.AddRange(bp.GetAccounts());
-					Account wlAcct = accounts.Find(a => a.AccountNumber == acct.AccountNumber);
+					Account wlAcct = bp.GetAccounts().Find(a => a.AccountNumber == acct.AccountNumber);
 					if (wlAcct != null)
 					{
 						List<Order> orders = BrokerHost.GetOrders(wlAcct);
@@ -348,9 +339,7 @@ namespace MileVio.RTTManager
 			{
 				foreach (RTTBrokerProvider bp in _brokerProviders)
 				{
-					List<Account> accounts = new List<Account>();
-					accounts.AddRange(bp.GetAccounts());
-					Account acct = accounts.Find(a => a.AccountNumber == order.Account);
+					Account acct = bp.GetAccounts().Find(a => a.AccountNumber == order.Account);
 					// An order whose account belongs to no connector gets no status request.
 					if (acct != null)
 					{
@@ -370,8 +359,7 @@ namespace MileVio.RTTManager
 		/// <returns></returns>
 		public override List<string> ExtendedOrderTypesAllowed(string acctNum, string route, string action)
 		{
-			List<string> types = new List<string>();
-			return types;
+			return new List<string>();
 		}
 
 
@@ -422,8 +410,8 @@ namespace MileVio.RTTManager
 			_tifs.Clear();
 			foreach (RTTBrokerProvider bp in _brokerProviders)
 			{
-				Account v = bp.GetAccounts().Find(a => a.AccountNumber == acctNumber);
-				if (v != null)
+				Account acct = bp.GetAccounts().Find(a => a.AccountNumber == acctNumber);
+				if (acct != null)
 				{
 					_tifs.AddRange(bp.TifsAllowed(acctNumber, route, orderType));
 					break;

@@ -335,7 +335,7 @@ namespace MileVio.RTTManager
 
                 // Each entry must have both a name and a zone child element, or Value is read on
                 // null.
-                row[RTTResources.DataTableMarketsInfo_ColumnMarketName] = element.Element(RTTResources.DataTableMarketsInfo_ColumnMarketName).Value; ;
+                row[RTTResources.DataTableMarketsInfo_ColumnMarketName] = element.Element(RTTResources.DataTableMarketsInfo_ColumnMarketName).Value;
                 row[RTTResources.DataTableMarketsInfo_ColumnTimezone] = element.Element(RTTResources.DataTableMarketsInfo_ColumnTimezone).Value;
 
                 datatable.Rows.Add(row);
@@ -379,9 +379,9 @@ namespace MileVio.RTTManager
             foreach (DataRow row in marketInfo.Rows)
             {
                  // The cast to string needs a value in both cells of each row.
-                 x = new XElement(new XElement(RTTResources.ModifyTimeZonesRootXElementName,
+                 x = new XElement(RTTResources.ModifyTimeZonesRootXElementName,
                     new XElement(RTTResources.DataTableMarketsInfo_ColumnMarketName, (string)row[RTTResources.DataTableMarketsInfo_ColumnMarketName]),
-                    new XElement(RTTResources.DataTableMarketsInfo_ColumnTimezone, (string)row[RTTResources.DataTableMarketsInfo_ColumnTimezone])));
+                    new XElement(RTTResources.DataTableMarketsInfo_ColumnTimezone, (string)row[RTTResources.DataTableMarketsInfo_ColumnTimezone]));
 
                  doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileTimezonesElementName).Add(x);
             }
@@ -433,11 +433,7 @@ namespace MileVio.RTTManager
         {
             XElement element = doc.Element(RTTResources.DataFileRootName).Element(RTTResources.DataFileParametersElementName).Element(key);
 
-            string res = element != null
-                         ? (string)element
-                         : defaultValue;
-
-            return res;
+            return element != null ? (string)element : defaultValue;
         }
 
         /// <summary>
